@@ -327,7 +327,10 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, value.ToString());
 
-        public static void DeleteAll() => File.Delete(FilePath);
+        public static void DeleteAll()
+        {
+            if (File.Exists(FilePath)) File.Delete(FilePath);
+        }
     }
 
     public static class Mathf
