@@ -303,7 +303,8 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         public static string FilePath = System.IO.Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "pong", "playerprefs.txt");
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify),
+            "pong", "playerprefs.txt");
 
         private static Dictionary<string, string> Read() => File.Exists(FilePath)
             ? File.ReadAllLines(FilePath).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1])
