@@ -358,13 +358,9 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -389,8 +385,6 @@ namespace UnityEngine
         public byte r, g, b, a;
 
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-        public override string ToString() => $"#{r:X2}{g:X2}{b:X2}{a:X2}";
     }
 
     /// <summary>A named blank placeholder: the game's art is not here.</summary>
@@ -546,7 +540,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
 
         public GameObject[] GetRootGameObjects() => SceneManager.Objects.Where(o => o.transform.parent == null).ToArray();
     }
@@ -564,7 +557,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>The host adds each scene to the build, in build order, with what builds it.</summary>
         public static void AddToBuild(string name, Action build) => Scenes.Add((name, build));
 
-        public static Scene GetActiveScene() => new Scene { name = Scenes[_active].Name, buildIndex = _active };
+        public static Scene GetActiveScene() => new Scene { name = Scenes[_active].Name };
 
         public static void LoadScene(string sceneName) => LoadScene(Scenes.FindIndex(s => s.Name == sceneName));
 
