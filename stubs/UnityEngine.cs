@@ -487,9 +487,10 @@ namespace UnityEngine
         internal static void Step(float deltaTime)
         {
             List<Collider2D> colliders = SceneManager.Objects.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+            List<Rigidbody2D> bodies = SceneManager.Objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
             for (int step = 0; step < SubSteps; step++)
             {
-                foreach (Rigidbody2D body in SceneManager.Objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+                foreach (Rigidbody2D body in bodies)
                 {
                     body.transform.position += (Vector3)(body.velocity * (deltaTime / SubSteps));
                 }
