@@ -32,7 +32,7 @@ public class GameController : MonoBehaviour
         GetSettings();
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
@@ -42,6 +42,8 @@ public class GameController : MonoBehaviour
             }
             else
             {
+                // The back key also works while paused, and timeScale carries across scenes.
+                Time.timeScale = 1f;
                 LoadScene(ActionOnBackPress);
             }
         }

@@ -118,6 +118,7 @@ public class GameTests : IDisposable
     public void PlayBackKeyHomeAndExitNavigate()
     {
         Assert.StartsWith("scene: Main |", Do("click Play"));
+        Assert.Contains("BtnPlay=play", Do("click BtnPlay"));
         Assert.StartsWith("scene: Start |", Do("key Escape"));
         new Settings { GamePoint = 0 };
         Assert.StartsWith("scene: Result Scene", Do("click Play", "wait 0.1"));
