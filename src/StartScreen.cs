@@ -58,7 +58,7 @@ public class StartScreen : MonoBehaviour
         }
 
         //Set Difficulty
-        UpDateDifficultyUI();
+        UpdateDifficultyUI();
 
         // Set Player Controller
         UpdatePlayerControllerUI();
@@ -99,7 +99,7 @@ public class StartScreen : MonoBehaviour
 
     #region Difficulty
 
-    void UpDateDifficultyUI()
+    void UpdateDifficultyUI()
     {
         string value = _settings.Difficulty;
         foreach (Toggle toggle in TogglesDifficulty)
