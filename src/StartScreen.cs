@@ -80,8 +80,8 @@ public class StartScreen : MonoBehaviour
 
     public void EnableSound()
     {
-        bool b = !_settings.IsSoundEnable;
-        if (b)
+        bool isSoundEnable = !_settings.IsSoundEnable;
+        if (isSoundEnable)
         {
             AudioSource.Play();
             BtnSound.image.sprite = BtnSoundSprites[0];
@@ -93,7 +93,7 @@ public class StartScreen : MonoBehaviour
         }
 
 
-        _settings.IsSoundEnable = b;
+        _settings.IsSoundEnable = isSoundEnable;
     }
     #endregion
 
